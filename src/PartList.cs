@@ -1,0 +1,8 @@
+namespace ZalvaVio.General
+{
+    public enum ScheduleType
+    {
+        OnOff,
+        Broadcast
+    }; 
+}

@@ -1,16 +1,17 @@
 using ZalvaVio.View.Pages;
 using ZalvaVio.ViewModel;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Windows;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Drawing;
 using ZalvaVio.General;
 
 namespace ZalvaVio.View
@@ -166,7 +167,9 @@ namespace ZalvaVio.View
             HeaderFooter header = s1.Headers.Primary;               // Primary header
             Paragraph headerParagraph = header.AddParagraph();      // header paragraph
             string path = Directory.GetParent(System.Windows.Application.ResourceAssembly.Location).ToString();
-            Image headerImage = headerParagraph.AddImage(path + "\\logo.png"); // header image
+            if (ImageSource.ImageSourceImpl == null)
+                ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+            Image headerImage = headerParagraph.AddImage(ImageSource.FromFile(path + "\\logo.png")); // header image
 
             // Footer                                               
             Paragraph footerParagraph = new Paragraph();                // footer paragraph
@@ -579,7 +582,7 @@ namespace ZalvaVio.View
                 alert.Show();
                 System.Threading.Thread.Sleep(500);
 
-                PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+                PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer(true);
                 pdfRenderer.Document = document;
 
                 // create pdf

@@ -26,7 +26,7 @@ namespace ZalvaVio.View.Pages
         {
             InitializeComponent();
 
-            lastTest.Items.CollectionChanged += added;
+            ((INotifyCollectionChanged)lastTest.Items).CollectionChanged += added;
             this.passed = null;
             this.number = 0;
             this.random = new Random();

@@ -2,12 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ZalvaVio.Properties;
 using ZalvaVio.General;
 using System.Timers;
 using System.Windows.Media.Effects;
 using ZalvaVio.ViewModel;
-using ZalvaVio.Model;
 
 namespace ZalvaVio.View.Pages
 {
@@ -115,7 +113,7 @@ namespace ZalvaVio.View.Pages
                     {
                         for (byte k = 0; k < 96; k++)
                         {
-                            byte data = ScheduleVM.getInstance().schedules[i].days[j].data[k];
+                            byte data = (byte)ScheduleVM.getInstance().schedules[i].days[j].data[k];
                             data &= 0xFE;
                             if(data == 4)
                             {

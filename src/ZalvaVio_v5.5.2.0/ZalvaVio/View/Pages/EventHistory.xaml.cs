@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ZalvaVio.Model;
 using ZalvaVio.ViewModel;
 
 namespace ZalvaVio.View.Pages

@@ -109,6 +109,9 @@ namespace ZalvaVio.View.Pages
 
         public void save()
         {
+            // The view-models are taken when the File tab is shown; the closing prompt may save before that.
+            forceLoad();
+
             int numAlarmZones = 96;
             int numZones = 96;
 

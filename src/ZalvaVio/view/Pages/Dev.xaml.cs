@@ -90,5 +90,17 @@ namespace ZalvaVio.View.Pages
                 dis = null;
             }else MessageBox.Show("This Feature is only for Dispatcher Units", "Error", MessageBoxButton.OK);
         }
+
+        private void load128Map(object sender, RoutedEventArgs e)
+        {
+            FileOperations dis = new FileOperations();
+            dis.forceLoad();
+            string path = BinaryFile.open("Dispatcher II", "Point ID Table", "CONFIG", "PTB");
+            if (System.IO.Path.GetExtension(path) == ".PTB")
+            {
+                dis.loadmap128(path);
+                dis = null;
+            }else MessageBox.Show("This Feature is only for Dispatcher Units", "Error", MessageBoxButton.OK);
+        }
     }
 }

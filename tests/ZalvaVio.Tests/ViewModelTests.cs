@@ -1,0 +1,42 @@
+using System;
+using Xunit;
+using ZalvaVio.General;
+using ZalvaVio.ViewModel;
+
+namespace ZalvaVio.Tests
+{
+    public class ViewModelTests
+    {
+        [Fact]
+        public void UnitSizesFollowTheProductId()
+        {
+            foreach (int id in new[] { Utilities.agentID, Utilities.dtID, Utilities.dispID })
+            {
+                Utilities.id = id;
+                ZoneDescriptionsVM.eraseInstance();
+                int zones = id == Utilities.dispID ? 96 : 4;
+                Assert.Equal(zones, ZoneDescriptionsVM.getInstance().zoneDesc.Count);
+                Assert.Equal(zones, ZoneDescriptionsVM.getInstance().messageContent.Count);
+                Assert.Equal(id == Utilities.dispID ? 96 : 5, new ZoneMappingVM().zoneMaps.Count);
+            }
+            Utilities.id = 0;
+            ZoneDescriptionsVM.eraseInstance();
+        }
+
+        [Fact]
+        public void PropertyChangeClearsSavedExceptTheClock()
+        {
+            Event entry = new Event();
+            entry.PropertyChanged += delegate { };
+            Utilities.saved = true;
+            entry.content = "Power Off";
+            Assert.False(Utilities.saved);
+
+            HomeVM home = new HomeVM();
+            home.PropertyChanged += delegate { };
+            Utilities.saved = true;
+            home.dateTime = DateTime.Now;
+            Assert.True(Utilities.saved);
+        }
+    }
+}

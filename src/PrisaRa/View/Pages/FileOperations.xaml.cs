@@ -2589,7 +2589,7 @@ namespace ZalvaVio.View.Pages
 
             int i = 0;
 
-            while (i < wirelessPoint.Length / 4)
+            while (i < PointSetupVM.numOfWirelessPoints)
             {
                 int j = i * 4;
 
@@ -2610,7 +2610,7 @@ namespace ZalvaVio.View.Pages
                 i++;
             }
 
-            for (short i2 = 0; i2 < pointMap.Length; i2++)
+            for (short i2 = 0; i2 < PointSetupVM.numOfWirelessPoints; i2++)
             {
                 pointSetup.points[i2].zone0 = pointMap[i2];
             }

@@ -39,7 +39,7 @@ namespace ZalvaVio.View.Pages
             if (scheduleChoice.SelectedIndex < 0 || dayChoice.SelectedIndex < 0)
                 return;
 
-            bool radio2Disabled = DeviceSettingsVM.getInstance().radio2Type == 4;
+            bool radio2Disabled = DeviceSettingsVM.getInstance().radio2Type == 4 || Utilities.id == Utilities.dtID;
             methods.Children.Clear();
             invalidSetup.Visibility = Visibility.Collapsed;
             foreach (string method in new string[] { "Radio 1", "Radio 2", "Phone", "Text" })

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 using ZalvaVio.General;
 using ZalvaVio.ViewModel;
@@ -37,6 +38,19 @@ namespace ZalvaVio.Tests
             Utilities.saved = true;
             home.dateTime = DateTime.Now;
             Assert.True(Utilities.saved);
+        }
+
+        [Fact]
+        public void VersionsReadFromSettingsRaiseTheirOwnNames()
+        {
+            DeviceSettingsVM.clearInstance();
+            DeviceSettingsVM settings = DeviceSettingsVM.getInstance();
+            List<string> changed = new List<string>();
+            settings.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            settings.CPLDVersion = 7;
+            settings.BootLoaderVersion = "1.2";
+            Assert.Equal(new[] { "CPLDVersion", "BootLoaderVersion" }, changed);
+            DeviceSettingsVM.clearInstance();
         }
     }
 }

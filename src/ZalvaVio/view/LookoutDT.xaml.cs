@@ -72,12 +72,12 @@ namespace ZalvaVio.View
                     fileOperations.save();
             }
 
-            Utilities.saved = false;
-            ScheduleVM.eraseInstance();
-            ZoneDescriptionsVM.eraseInstance();
-            DeviceSettingsVM.clearInstance();
             if (!e.Cancel)
             {
+                Utilities.saved = false;
+                ScheduleVM.eraseInstance();
+                ZoneDescriptionsVM.eraseInstance();
+                DeviceSettingsVM.clearInstance();
                 Application.Current.Windows[0].Show();
             }
         }

@@ -85,6 +85,9 @@ namespace ZalvaVio.View
 
         private void format_Click(object sender, RoutedEventArgs e)
         {
+            if (drives.SelectedIndex < 0 || drives.SelectedIndex >= count)
+                return;
+
             string name = driveNames[drives.SelectedIndex];
             string name2 = fullDriveNames[drives.SelectedIndex];
             MessageBoxResult result = MessageBox.Show("Are you sure your would like to completely format and setup the SD card " + name2 + " (" + name + ")? This will erase all data on the drive, please use with caution. Once started this operation may take a few seconds to complete.", 
@@ -109,7 +112,14 @@ namespace ZalvaVio.View
 
                     p.Start();
                     p.WaitForExit();
+                    bool formatted = p.ExitCode == 0;
                     p.Dispose();
+
+                    if (!formatted)
+                    {
+                        scan.Close();
+                        throw new IOException("format did not complete");
+                    }
 
                     Directory.CreateDirectory(name + "LOOKOUT.SD");
                     Directory.CreateDirectory(name + "LOOKOUT.SD\\CONFIG");

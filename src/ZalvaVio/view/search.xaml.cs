@@ -360,7 +360,7 @@ namespace ZalvaVio.View
                 {
                     foreach (Event event1 in events)
                     {
-                        if (!event1.content.Contains("Zone " + (z - 2)))
+                        if (!event1.content.Contains("Zone " + (z - 2) + " "))
                             filtered.Remove(event1);
                     }
                 }

@@ -851,7 +851,7 @@ namespace ZalvaVio.ViewModel
                 if (_BootLoaderVersion != value)
                 {
                     _BootLoaderVersion = value;
-                    OnPropertyChanged("bootLoaderVersion");
+                    OnPropertyChanged("BootLoaderVersion");
                 }
             }
         }
@@ -868,7 +868,7 @@ namespace ZalvaVio.ViewModel
                 if (_CPLDVersion != value)
                 {
                     _CPLDVersion = value;
-                    OnPropertyChanged("cpldVersion");
+                    OnPropertyChanged("CPLDVersion");
                 }
             }
         }

@@ -167,6 +167,7 @@ namespace ZalvaVio.ViewModel
                         _style = PointSetupVM.PointStyles.Unknown;
                     }
                     OnPropertyChanged("style");
+                    OnPropertyChanged("styleName");
                 }
                 if(style == PointSetupVM.PointStyles.RoverButton)
                 {

@@ -134,7 +134,7 @@ namespace ZalvaVio.View.Pages
             if (fileName.Equals(""))
                 return;
 
-            fileName = fileName.Replace(" ", "_");
+            fileName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileName(fileName).Replace(" ", "_"));
 
             // No parent directory -> No Saving.
             if (!Directory.Exists(Directory.GetDirectoryRoot(fileName)))

@@ -39,9 +39,9 @@ namespace ZalvaVio.View.Pages
             CommandMessage usbMsg = new CommandMessage((byte)254);
             Device.SendMessage(usbMsg);
             
-            while (passed == null) { };
+            System.Threading.SpinWait.SpinUntil(() => passed != null, 1000);
 
-            bool pass = passed.Value;
+            bool pass = passed == true;
             passed = null;
             return pass;
         }

@@ -29,6 +29,7 @@ namespace ZalvaVio.View.Pages
         private void loadDesc(object sender, RoutedEventArgs e)
         {
             int zoneMapID = (int)(((sender as TextBlock).Parent as StackPanel).Children[0] as TextBlock).Tag;
+            bool wasSaved = Utilities.saved;
 
             //Verify If Detective
             if(Utilities.id != Utilities.dispID && zoneMapID == 4) dc.zoneMaps[zoneMapID].desc = "Tamper";
@@ -39,7 +40,7 @@ namespace ZalvaVio.View.Pages
                 //Check for a (Custom) Blank Description (WEBPOINT Inv/Cust Zone)
                 if (dc.zoneMaps[zoneMapID].desc == "") dc.zoneMaps[zoneMapID].desc = "Not Assigned";
             }
-            Utilities.saved = true;
+            Utilities.saved = wasSaved;
         }
     }
 }

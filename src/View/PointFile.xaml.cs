@@ -223,7 +223,7 @@ namespace ZalvaVio.View
                         for (int i = 0; i < mapped.Count(); i++)
                         {
                             // string to store all zones for a point (if a point has multiple zones, i.e. rover button)
-                            string zoneDescriptions = ZoneDescritption(mapped, i);
+                            string zoneDescriptions = ZoneDescription(mapped, i);
                             
                             Row row = table.AddRow();
                             Cell cell = row.Cells[0];
@@ -423,7 +423,7 @@ namespace ZalvaVio.View
                         Table table = CellSetup(document);
                         for (int j = 0; j < mappedStyleList.Count(); j++)
                         {
-                            string zoneDescriptions = ZoneDescritption(mappedStyleList, j);
+                            string zoneDescriptions = ZoneDescription(mappedStyleList, j);
                             
                             Row row = table.AddRow();
                             Cell cell = row.Cells[0];
@@ -660,7 +660,7 @@ namespace ZalvaVio.View
 
             for (int i = 0; i < unregisteredPoints.Count(); i++)
             {
-                string zoneDescriptions = ZoneDescritption(unregisteredPoints, i);
+                string zoneDescriptions = ZoneDescription(unregisteredPoints, i);
                 
                 Row row = table.AddRow();
                 Cell cell = row.Cells[0];
@@ -698,7 +698,7 @@ namespace ZalvaVio.View
             return table;
         }
 
-        private string ZoneDescritption(List<PointVM> pointList, int loopIndex)
+        private string ZoneDescription(List<PointVM> pointList, int loopIndex)
         {
             // zone number & description
             string zoneDescriptions = "";

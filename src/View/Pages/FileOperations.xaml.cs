@@ -348,8 +348,7 @@ namespace ZalvaVio.View.Pages
                             int pCount;
                             int position = 24;
 
-                            String temp4 = deviceSettings.dsmPhone;
-                            foreach (char t in temp4)
+                            foreach (char t in deviceSettings.dsmPhone)
                             {
                                 config[position] = (Byte)t;
                                 position++;
@@ -367,8 +366,7 @@ namespace ZalvaVio.View.Pages
                             {
                                 phoneCount = temp * 28;
 
-                                String temp3 = deviceSettings.phone[temp].content;
-                                foreach (char t in temp3)
+                                foreach (char t in deviceSettings.phone[temp].content)
                                 {
                                     config[phoneCount] = (Byte)t;
                                     phoneCount++;
@@ -429,8 +427,7 @@ namespace ZalvaVio.View.Pages
                             {
                                 phoneCount = temp * 28;
 
-                                String temp5 = zoneDesc.zoneDesc[temp].description;
-                                foreach (char t in temp5)
+                                foreach (char t in zoneDesc.zoneDesc[temp].description)
                                 {
                                     config[phoneCount] = (Byte)t;
                                     phoneCount++;
@@ -459,8 +456,7 @@ namespace ZalvaVio.View.Pages
                             {
                                 phoneCount = temp * 28 + 2688;
 
-                                String tempc = pointSetup.points[temp].description;
-                                foreach (Char t in tempc)
+                                foreach (Char t in pointSetup.points[temp].description)
                                 {
                                     config[phoneCount] = (Byte)t;
                                     phoneCount++;
@@ -477,8 +473,7 @@ namespace ZalvaVio.View.Pages
                             {
                                 phoneCount = temp * 100;
 
-                                String temp6 = zoneDesc.zoneNote[temp].description;
-                                foreach (char t in temp6)
+                                foreach (char t in zoneDesc.zoneNote[temp].description)
                                 {
                                     config[phoneCount] = (Byte)t;
                                     phoneCount++;
@@ -514,8 +509,7 @@ namespace ZalvaVio.View.Pages
                                 {
                                     phoneCount = temp * 100 + 9600;
 
-                                    String temp7 = deviceSettings.email[temp].content;
-                                    foreach (Char t in temp7)
+                                    foreach (Char t in deviceSettings.email[temp].content)
                                     {
                                         config[phoneCount] = (Byte)Char.ToUpper(t);
                                         phoneCount++;
@@ -531,8 +525,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 0;
 
-                            String temp2 = deviceSettings.emailPassword;
-                            foreach (char t in temp2)
+                            foreach (char t in deviceSettings.emailPassword)
                             {
                                 config[position] = (Byte)(t + 5);
                                 position++;
@@ -548,8 +541,7 @@ namespace ZalvaVio.View.Pages
                             {
                                 phoneCount = temp * 160;
 
-                                String temp8 = zoneDesc.messageContent[temp].description;
-                                foreach (Char t in temp8)
+                                foreach (Char t in zoneDesc.messageContent[temp].description)
                                 {
                                     config[phoneCount] = (Byte)t;
                                     phoneCount++;
@@ -578,8 +570,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 0;
 
-                            String apn = deviceSettings.APN;
-                            foreach (Char c in apn)
+                            foreach (Char c in deviceSettings.APN)
                             {
                                 config[position] = (Byte)Char.ToUpper(c);
                                 position++;
@@ -591,8 +582,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 64;
 
-                            String serverName = deviceSettings.serverName;
-                            foreach (Char c in serverName)
+                            foreach (Char c in deviceSettings.serverName)
                             {
                                 config[position] = (Byte)Char.ToUpper(c);
                                 position++;
@@ -604,8 +594,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 128;
 
-                            String email = deviceSettings.emailAddress;
-                            foreach (Char c in email)
+                            foreach (Char c in deviceSettings.emailAddress)
                             {
                                 config[position] = (Byte)Char.ToUpper(c);
                                 position++;
@@ -619,8 +608,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 0;
 
-                            String emailUsername = deviceSettings.emailUsername;
-                            foreach (Char c in emailUsername)
+                            foreach (Char c in deviceSettings.emailUsername)
                             {
                                 config[position] = (Byte)Char.ToUpper(c);
                                 position++;
@@ -634,8 +622,7 @@ namespace ZalvaVio.View.Pages
                             {
                                 phoneCount = 100 + (temp * 40);
 
-                                String temp9 = repeaters.repeaterLocation[temp].description;
-                                foreach (char t in temp9)
+                                foreach (char t in repeaters.repeaterLocation[temp].description)
                                 {
                                     config[phoneCount] = (Byte)t;
                                     phoneCount++;
@@ -651,8 +638,7 @@ namespace ZalvaVio.View.Pages
                             position = 0;
 
                             // Telco Test Information.
-                            String testPhone = deviceSettings.testPhone;
-                            foreach (char c in testPhone)
+                            foreach (char c in deviceSettings.testPhone)
                             {
                                 config[position] = (Byte)c;
                                 position++;
@@ -664,8 +650,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 15;
 
-                            String testEmail = deviceSettings.testEmail;
-                            foreach (Char c in testEmail)
+                            foreach (Char c in deviceSettings.testEmail)
                             {
                                 config[position] = (Byte)Char.ToUpper(c);
                                 position++;
@@ -685,8 +670,7 @@ namespace ZalvaVio.View.Pages
                                 config[phoneCount] = 0x40;
                                 phoneCount++;
 
-                                String temp10 = deviceSettings.phone[temp].suffix;
-                                foreach (Char t in temp10)
+                                foreach (Char t in deviceSettings.phone[temp].suffix)
                                 {
                                     config[phoneCount] = (Byte)Char.ToUpper(t);
                                     phoneCount++;
@@ -702,8 +686,7 @@ namespace ZalvaVio.View.Pages
                             config[position] = 0x40;
                             position++;
 
-                            String testSuffix = deviceSettings.testPhoneSuffix;
-                            foreach (Char c in testSuffix)
+                            foreach (Char c in deviceSettings.testPhoneSuffix)
                             {
                                 config[position] = (Byte)Char.ToUpper(c);
                                 position++;
@@ -718,8 +701,7 @@ namespace ZalvaVio.View.Pages
                             config[position] = 0x40;
                             position++;
 
-                            String dsmCarrier = deviceSettings.dsmCustomCarrier;
-                            foreach (Char c in dsmCarrier)
+                            foreach (Char c in deviceSettings.dsmCustomCarrier)
                             {
                                 config[position] = (Byte)Char.ToUpper(c);
                                 position++;
@@ -735,8 +717,7 @@ namespace ZalvaVio.View.Pages
                             {
                                 phoneCount = temp * 40;
 
-                                String temp11 = pointSetup.netPoints[temp].description;
-                                foreach (char t in temp11)
+                                foreach (char t in pointSetup.netPoints[temp].description)
                                 {
                                     config[phoneCount] = (Byte)t;
                                     phoneCount++;
@@ -749,8 +730,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 9600;
 
-                            String adminPass = deviceSettings.adminPass;
-                            foreach (Char c in adminPass)
+                            foreach (Char c in deviceSettings.adminPass)
                             {
                                 config[position] = (Byte)(c + 5);
                                 position++;
@@ -763,8 +743,7 @@ namespace ZalvaVio.View.Pages
 
                             position = 9610;
 
-                            String sysDescription = deviceSettings.systemDescription;
-                            foreach (char c in sysDescription)
+                            foreach (char c in deviceSettings.systemDescription)
                             {
                                 config[position] = (Byte)c;
                                 position++;
@@ -952,41 +931,41 @@ namespace ZalvaVio.View.Pages
 
                             reader.Read(config, 0, 52);
 
-                            for (byte schoolCount = 0; schoolCount < 12; schoolCount++)
+                            for (byte byteIndex = 0; byteIndex < 12; byteIndex++)
                             {
-                                BitArray qqq = Utilities.readByte(config[schoolCount]);
+                                BitArray ext247Bits = Utilities.readByte(config[byteIndex]);
 
                                 if (numAlarmZones == 5)
                                 {
-                                    if (schoolCount == 0)
+                                    if (byteIndex == 0)
                                     {
-                                        for (byte commQ = 0; commQ < numAlarmZones; commQ++)
-                                            scheduleSettings.ext247[commQ].enabled = qqq[commQ];
+                                        for (byte bit = 0; bit < numAlarmZones; bit++)
+                                            scheduleSettings.ext247[bit].enabled = ext247Bits[bit];
                                     }
                                 }
                                 else
                                 {
-                                    for (byte commQ = 0; commQ < 8; commQ++)
-                                        scheduleSettings.ext247[schoolCount * 8 + commQ].enabled = qqq[commQ];
+                                    for (byte bit = 0; bit < 8; bit++)
+                                        scheduleSettings.ext247[byteIndex * 8 + bit].enabled = ext247Bits[bit];
                                 }
                             }
 
-                            for (byte twentyikkokk = 12; twentyikkokk < 24; twentyikkokk++)
+                            for (byte byteIndex = 12; byteIndex < 24; byteIndex++)
                             {
-                                BitArray wq = Utilities.readByte(config[twentyikkokk]);
+                                BitArray onOff247Bits = Utilities.readByte(config[byteIndex]);
 
                                 if (numAlarmZones == 5)
                                 {
-                                    if (twentyikkokk == 12)
+                                    if (byteIndex == 12)
                                     {
-                                        for (byte commQ = 0; commQ < numAlarmZones; commQ++)
-                                            scheduleSettings.onOff247[commQ].enabled = wq[commQ];
+                                        for (byte bit = 0; bit < numAlarmZones; bit++)
+                                            scheduleSettings.onOff247[bit].enabled = onOff247Bits[bit];
                                     }
                                 }
                                 else
                                 {
-                                    for (byte commQ = 0; commQ < 8; commQ++)
-                                        scheduleSettings.onOff247[(twentyikkokk - 12) * 8 + commQ].enabled = wq[commQ];
+                                    for (byte bit = 0; bit < 8; bit++)
+                                        scheduleSettings.onOff247[(byteIndex - 12) * 8 + bit].enabled = onOff247Bits[bit];
                                 }
                             }
 
@@ -1172,22 +1151,22 @@ namespace ZalvaVio.View.Pages
                             reader.Read(config, 0, 9945);
 
                             position = 0;
-                            String temp5 = "";
+                            String testPhoneTemp = "";
                             for (int count = 0; count < 15; count++)
                             {
-                                temp5 += ((Char)config[count + position]).ToString();
+                                testPhoneTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.testPhone = temp5.Trim();
+                            deviceSettings.testPhone = testPhoneTemp.Trim();
 
                             position = 15;
-                            String temp6 = "";
+                            String testEmailTemp = "";
                             for (int count = 0; count < 100; count++)
                             {
-                                temp6 += ((Char)config[count + position]).ToString();
+                                testEmailTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.testEmail = temp6.Trim();
+                            deviceSettings.testEmail = testEmailTemp.Trim();
 
                             position = 115;
                             for (int i = 0; i < 16; i++)
@@ -1199,13 +1178,13 @@ namespace ZalvaVio.View.Pages
                             {
                                 position = (byte)(131 + 34 * temp2);
 
-                                String temp7 = "";
+                                String phoneSuffixTemp = "";
                                 for (int count = 1; count < 34; count++)
                                 {
-                                    temp7 += ((Char)config[count + position]).ToString();
+                                    phoneSuffixTemp += ((Char)config[count + position]).ToString();
                                 }
 
-                                deviceSettings.phone[temp2].suffix = temp7.Trim();
+                                deviceSettings.phone[temp2].suffix = phoneSuffixTemp.Trim();
                             }
 
                             position = 233;
@@ -1232,12 +1211,12 @@ namespace ZalvaVio.View.Pages
                             for (byte temp4 = 0; temp4 < 240; temp4++)
                             {
                                 int phoneCount = 301 + temp4 * 40;
-                                String afadf = "";
+                                String netPointTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 40; temp3++)
-                                    afadf += ((Char)config[temp3 + phoneCount]).ToString();
+                                    netPointTemp += ((Char)config[temp3 + phoneCount]).ToString();
 
-                                pointSetup.netPoints[temp4].description = afadf.Trim();
+                                pointSetup.netPoints[temp4].description = netPointTemp.Trim();
                             }
 
                             position = 9901;
@@ -1679,18 +1658,18 @@ namespace ZalvaVio.View.Pages
 
             recentDocs.Items.Clear();
 
-            foreach (ZalvaVio.General.SavedItem taco in items)
+            foreach (ZalvaVio.General.SavedItem item in items)
             {
                 StackPanel stack = new StackPanel();
                 stack.Margin = new Thickness(0, 5, 0, 5);
                 stack.MouseDown += new MouseButtonEventHandler(openPDF);
 
-                string[] temp = taco.fileName.Split('\\');
+                string[] temp = item.fileName.Split('\\');
 
                 TextBlock documentName = new TextBlock();
                 documentName.FontSize = 12;
                 documentName.Foreground = Brushes.Black;
-                documentName.Tag = taco.fileName;
+                documentName.Tag = item.fileName;
                 documentName.Text = temp[temp.Length - 1];
 
                 stack.Children.Add(documentName);
@@ -1698,7 +1677,7 @@ namespace ZalvaVio.View.Pages
                 TextBlock info = new TextBlock();
                 info.FontSize = 10;
                 info.Foreground = Brushes.Gray;
-                info.Text = taco.type + " - " + taco.date;
+                info.Text = item.type + " - " + item.date;
 
                 stack.Children.Add(info);
 
@@ -2182,51 +2161,51 @@ namespace ZalvaVio.View.Pages
 
                             reader.Read(config, 0, 52);
 
-                            for (byte schoolCount = 0; schoolCount < 12; schoolCount++)
+                            for (byte byteIndex = 0; byteIndex < 12; byteIndex++)
                             {
-                                BitArray qqq = Utilities.readByte(config[schoolCount]);
+                                BitArray ext247Bits = Utilities.readByte(config[byteIndex]);
 
                                 if (numAlarmZones == 5)
                                 {
-                                    if (schoolCount == 0)
+                                    if (byteIndex == 0)
                                     {
-                                        for (byte commQ = 0; commQ < numAlarmZones; commQ++)
-                                            scheduleSettings.ext247[commQ].enabled = qqq[commQ];
+                                        for (byte bit = 0; bit < numAlarmZones; bit++)
+                                            scheduleSettings.ext247[bit].enabled = ext247Bits[bit];
                                     }
                                 }
                                 else
                                 {
-                                    for (byte commQ = 0; commQ < 8; commQ++)
-                                        scheduleSettings.ext247[schoolCount * 8 + commQ].enabled = qqq[commQ];
+                                    for (byte bit = 0; bit < 8; bit++)
+                                        scheduleSettings.ext247[byteIndex * 8 + bit].enabled = ext247Bits[bit];
                                 }
                             }
 
-                            for (byte twentyikkokk = 12; twentyikkokk < 24; twentyikkokk++)
+                            for (byte byteIndex = 12; byteIndex < 24; byteIndex++)
                             {
-                                BitArray wq = Utilities.readByte(config[twentyikkokk]);
+                                BitArray onOff247Bits = Utilities.readByte(config[byteIndex]);
 
                                 if (numAlarmZones == 5)
                                 {
-                                    if (twentyikkokk == 12)
+                                    if (byteIndex == 12)
                                     {
-                                        for (byte commQ = 0; commQ < numAlarmZones; commQ++)
-                                            scheduleSettings.onOff247[commQ].enabled = wq[commQ];
+                                        for (byte bit = 0; bit < numAlarmZones; bit++)
+                                            scheduleSettings.onOff247[bit].enabled = onOff247Bits[bit];
                                     }
                                 }
                                 else
                                 {
-                                    for (byte commQ = 0; commQ < 8; commQ++)
-                                        scheduleSettings.onOff247[(twentyikkokk - 12) * 8 + commQ].enabled = wq[commQ];
+                                    for (byte bit = 0; bit < 8; bit++)
+                                        scheduleSettings.onOff247[(byteIndex - 12) * 8 + bit].enabled = onOff247Bits[bit];
                                 }
                             }
 
                             int position = 24;
-                            String ooooo = "";
+                            String dsmPhoneTemp = "";
 
                             for (byte count = 0; count < 28; count++)
-                                ooooo += ((Char)config[count + position]).ToString();
+                                dsmPhoneTemp += ((Char)config[count + position]).ToString();
 
-                            deviceSettings.dsmPhone = ooooo.Trim();
+                            deviceSettings.dsmPhone = dsmPhoneTemp.Trim();
 
                             reader.Read(config, 0, 116);
 
@@ -2264,12 +2243,12 @@ namespace ZalvaVio.View.Pages
                             for (byte count = 0; count < 64; count++)
                             {
                                 int position2 = count * 10 + 64;
-                                String ttte = "";
+                                String callerIDTemp = "";
 
                                 for (byte count2 = 0; count2 < 10; count2++)
-                                    ttte += ((Char)config[count2 + position2]).ToString();
+                                    callerIDTemp += ((Char)config[count2 + position2]).ToString();
 
-                                deviceSettings.callerID[count].content = ttte.Trim(new char[] { '*' });
+                                deviceSettings.callerID[count].content = callerIDTemp.Trim(new char[] { '*' });
                             }
 
                             reader.Read(config, 0, 448);
@@ -2333,25 +2312,25 @@ namespace ZalvaVio.View.Pages
                                 if (temp2 < 4)
                                 {
                                     int phoneCount = temp2 * 100 + 9600;
-                                    String phoneTemp = "";
+                                    String emailTemp = "";
 
                                     for (byte temp3 = 0; temp3 < 100; temp3++)
-                                        phoneTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                        emailTemp += ((Char)config[temp3 + phoneCount]).ToString();
 
-                                    deviceSettings.email[temp2].content = phoneTemp.Trim();
+                                    deviceSettings.email[temp2].content = emailTemp.Trim();
                                 }
                             }
 
                             reader.Read(config, 0, 20);
 
                             position = 0;
-                            String wwww = "";
+                            String passTemp = "";
                             for (int count = 0; count < 20; count++)
                             {
-                                wwww += ((Char)(config[count + position] - 5)).ToString();
+                                passTemp += ((Char)(config[count + position] - 5)).ToString();
                             }
 
-                            deviceSettings.emailPassword = wwww.Trim();
+                            deviceSettings.emailPassword = passTemp.Trim();
 
                             reader.Read(config, 0, 15360);
 
@@ -2369,41 +2348,41 @@ namespace ZalvaVio.View.Pages
                             reader.Read(config, 0, 968);
 
                             position = 0;
-                            String qwe = "";
+                            String apnTemp = "";
                             for (int count = 0; count < 64; count++)
                             {
-                                qwe += ((Char)config[count + position]).ToString();
+                                apnTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.APN = qwe.Trim();
+                            deviceSettings.APN = apnTemp.Trim();
 
                             position = 64;
 
-                            String rrr = "";
+                            String serverTemp = "";
                             for (int count = 0; count < 64; count++)
                             {
-                                rrr += ((Char)config[count + position]).ToString();
+                                serverTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.serverName = rrr.Trim();
+                            deviceSettings.serverName = serverTemp.Trim();
 
                             position = 128;
-                            String zxc = "";
+                            String emailTemp2 = "";
                             for (int count = 0; count < 100; count++)
                             {
-                                zxc += ((Char)config[count + position]).ToString();
+                                emailTemp2 += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.emailAddress = zxc.Trim();
+                            deviceSettings.emailAddress = emailTemp2.Trim();
 
                             position = 228;
-                            String pop = "";
+                            String usernameTemp = "";
                             for (int count = 0; count < 100; count++)
                             {
-                                pop += ((Char)config[count + position]).ToString();
+                                usernameTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.emailUsername = pop.Trim();
+                            deviceSettings.emailUsername = usernameTemp.Trim();
 
                             for (byte temp2 = 0; temp2 < 16; temp2++)
                             {
@@ -2419,22 +2398,22 @@ namespace ZalvaVio.View.Pages
                             reader.Read(config, 0, 5111);
 
                             position = 0;
-                            String rrrrrr = "";
+                            String testPhoneTemp = "";
                             for (int count = 0; count < 15; count++)
                             {
-                                rrrrrr += ((Char)config[count + position]).ToString();
+                                testPhoneTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.testPhone = rrrrrr.Trim();
+                            deviceSettings.testPhone = testPhoneTemp.Trim();
 
                             position = 15;
-                            String llll = "";
+                            String testEmailTemp = "";
                             for (int count = 0; count < 100; count++)
                             {
-                                llll += ((Char)config[count + position]).ToString();
+                                testEmailTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.testEmail = llll.Trim();
+                            deviceSettings.testEmail = testEmailTemp.Trim();
 
                             position = 115;
                             for (int i = 0; i < 16; i++)
@@ -2446,55 +2425,55 @@ namespace ZalvaVio.View.Pages
                             {
                                 position = (byte)(131 + 34 * temp2);
 
-                                String zzzz = "";
+                                String phoneSuffixTemp = "";
                                 for (int count = 1; count < 34; count++)
                                 {
-                                    zzzz += ((Char)config[count + position]).ToString();
+                                    phoneSuffixTemp += ((Char)config[count + position]).ToString();
                                 }
 
-                                deviceSettings.phone[temp2].suffix = zzzz.Trim();
+                                deviceSettings.phone[temp2].suffix = phoneSuffixTemp.Trim();
                             }
 
                             position = 233;
 
-                            String zvzz = "";
+                            String suffixTemp = "";
                             for (int count = 1; count < 34; count++)
                             {
-                                zvzz += ((Char)config[count + position]).ToString();
+                                suffixTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.testPhoneSuffix = zvzz.Trim();
+                            deviceSettings.testPhoneSuffix = suffixTemp.Trim();
 
 
                             position = 267;
 
-                            String yyyy = "";
+                            String carrierTemp = "";
                             for (int count = 1; count < 34; count++)
                             {
-                                yyyy += ((Char)config[count + position]).ToString();
+                                carrierTemp += ((Char)config[count + position]).ToString();
                             }
 
-                            deviceSettings.dsmCustomCarrier = yyyy.Trim();
+                            deviceSettings.dsmCustomCarrier = carrierTemp.Trim();
 
                             for (byte temp2 = 0; temp2 < 120; temp2++)
                             {
                                 int phoneCount = 301 + temp2 * 40;
-                                String aaaa = "";
+                                String netPointTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 40; temp3++)
-                                    aaaa += ((Char)config[temp3 + phoneCount]).ToString();
+                                    netPointTemp += ((Char)config[temp3 + phoneCount]).ToString();
 
-                                pointSetup.netPoints[temp2].description = aaaa.Trim();
+                                pointSetup.netPoints[temp2].description = netPointTemp.Trim();
                             }
 
                             position = 5101;
-                            String oo = "";
+                            String passTemp2 = "";
                             for (int count = 0; count < 10; count++)
                             {
-                                oo += ((Char)(config[count + position] - 5)).ToString();
+                                passTemp2 += ((Char)(config[count + position] - 5)).ToString();
                             }
 
-                            deviceSettings.adminPass = oo.Trim();
+                            deviceSettings.adminPass = passTemp2.Trim();
                         }
                         catch (IOException x)
                         {

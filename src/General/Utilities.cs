@@ -246,7 +246,7 @@ namespace ZalvaVio.General
                 {
                     decode += "Point " + point + ", ";
                 }
-                switch (broadcast & ~((int)0x80))
+                switch (broadcast & ~0x80)
                 {
                     case 0x1:
                         decode += "Radio 1";

@@ -462,7 +462,7 @@ namespace ZalvaVio.View
             {
                 int numOfRepeaters = 0;
                 // determines how many repeaters are registered
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < RepeatersVM.numOfRepeaters; i++)
                 {
                     if (!repeatersVM.repeaterLocation[i].identifier.Equals("Unavailable"))
                     {
@@ -491,7 +491,7 @@ namespace ZalvaVio.View
                     cell.AddParagraph().AddFormattedText("Repeater ID", TextFormat.Italic);
                     cell = row.Cells[2];
                     cell.AddParagraph().AddFormattedText("Repeater Location", TextFormat.Italic);
-                    for (int i = 0; i < 16; i++)
+                    for (int i = 0; i < RepeatersVM.numOfRepeaters; i++)
                     {
                         if (repeatersVM.repeaterLocation[i].description.Equals("") && repeatersVM.repeaterLocation[i].identifier.Equals("Unavailable"))
                         {
@@ -605,8 +605,7 @@ namespace ZalvaVio.View
 
         private Table UnmappedPoints(Document document, List<PointVM> unmappedPointsList, List<PointVM> mappedPointsList)
         {
-            List<PointVM> unmappedPoints = new List<PointVM>();
-            unmappedPoints = mappedPointsList.Concat(unmappedPointsList).Distinct().OrderBy(x => pointSetupVM.points.IndexOf(x)).ToList(); ;
+            List<PointVM> unmappedPoints = mappedPointsList.Concat(unmappedPointsList).Distinct().OrderBy(x => pointSetupVM.points.IndexOf(x)).ToList();
 
             Table table = new Table();
             // Table data

@@ -108,7 +108,7 @@ namespace ZalvaVio.View.Controls
 				color.Converter = new BroadcastColorConverter();
 				rect.SetBinding(Rectangle.FillProperty, color);
 				rect.Height = 20;
-				rect.SetCurrentValue(Grid.ColumnProperty, (int)(i + 1));
+				rect.SetCurrentValue(Grid.ColumnProperty, i + 1);
 				rect.SetCurrentValue(Grid.RowProperty, 1);
 				rect.MouseLeftButtonDown += rect_MouseLeftButtonDown;
 				rect.MouseRightButtonDown += new MouseButtonEventHandler(rect_MouseRightButtonDown);

@@ -63,7 +63,7 @@ namespace ZalvaVio.View.Pages
                                 tmp += 1;
                             }
                         }
-                        tmp += (int)(Math.Pow(2.0, (double)(k % 4)) * 2);
+                        tmp += (int)(Math.Pow(2.0, k % 4) * 2);
                         
                         dtemp.Add(tmp);
                     }
@@ -82,8 +82,7 @@ namespace ZalvaVio.View.Pages
         {
             FileOperations dis = new FileOperations();
             dis.forceLoad();
-            string path = "";
-            path = BinaryFile.open("Dispatcher II", "Settings", "CONFIG", "DIS");
+            string path = BinaryFile.open("Dispatcher II", "Settings", "CONFIG", "DIS");
             if (System.IO.Path.GetExtension(path) == ".DIS")
             {
                 dis.loadSettings128(path);

@@ -209,8 +209,8 @@ namespace ZalvaVio.View.Pages
                             config[12] = (Byte)deviceSettings.numAlertTones;
                             config[13] = (Convert.ToByte(deviceSettings.daylightSavings) == 1 ? (Byte)1 : (Byte)0);
                             config[14] = (Byte)deviceSettings.radio1Type;
-                            config[15] = (Byte)(deviceSettings.alarmAcknowledgement == 1 ? (Byte)1 : (Byte)0);
-                            config[16] = (Byte)(deviceSettings.zone4 == 1 ? (Byte)1 : (Byte)0);
+                            config[15] = (deviceSettings.alarmAcknowledgement == 1 ? (Byte)1 : (Byte)0);
+                            config[16] = (deviceSettings.zone4 == 1 ? (Byte)1 : (Byte)0);
                             config[17] = (Byte)deviceSettings.dsmHour;
                             if (deviceSettings.dsmMeridian > 0)
                                 config[17] += 12;
@@ -222,7 +222,7 @@ namespace ZalvaVio.View.Pages
                             config[22] = (Byte)deviceSettings.volumeRadio;
                             config[23] = (Byte)deviceSettings.volumePhone;
                             config[24] = (Byte)deviceSettings.activeSensorMode;
-                            config[25] = (Byte)((Byte)numAlarmZones);
+                            config[25] = (Byte)numAlarmZones;
                             config[26] = (Byte)deviceSettings.radio2Type;
                             config[27] = (Byte)deviceSettings.remoteAccessMode;
                             config[28] = (Byte)deviceSettings.extraBroadcasts;
@@ -618,7 +618,7 @@ namespace ZalvaVio.View.Pages
                             for (byte count = 0; count < (100 - pCount); count++)
                                 config[count + position] = 0x20;
 
-                            for (byte temp = 0; temp < 16; temp++)
+                            for (byte temp = 0; temp < RepeatersVM.numOfRepeaters; temp++)
                             {
                                 phoneCount = 100 + (temp * 40);
 
@@ -850,11 +850,11 @@ namespace ZalvaVio.View.Pages
 
                             int dsmHour = config[17];
 
-                            deviceSettings.dsmMeridian = (byte)0;
+                            deviceSettings.dsmMeridian = 0;
                             if (dsmHour > 11)
                             {
                                 dsmHour -= 12;
-                                deviceSettings.dsmMeridian = (byte)1;
+                                deviceSettings.dsmMeridian = 1;
                             }
 
                             deviceSettings.dsmHour = (byte)dsmHour;
@@ -907,7 +907,7 @@ namespace ZalvaVio.View.Pages
                             deviceSettings.batteryChangeDate = Convert.ToString(config[58]) + "/" + Convert.ToString(config[59]) + "/" + Convert.ToString(config[60] + 2000);
 
                             // GSM Selection.
-                            emailPage.GSMSelection.SelectedIndex = (int)config[61];
+                            emailPage.GSMSelection.SelectedIndex = config[61];
 
                             // CPLD and Boot Loader Versions.
                             deviceSettings.CPLDVersion = config[62];
@@ -1019,7 +1019,7 @@ namespace ZalvaVio.View.Pages
                                 for (byte count2 = 0; count2 < 8; count2++)
                                 {
                                     for (byte count3 = 0; count3 < 96; count3++)
-                                        schedule.schedules[count1].days[count2].data[count3] = (Int32)config[count1 * 768 + count2 * 96 + count3];
+                                        schedule.schedules[count1].days[count2].data[count3] = config[count1 * 768 + count2 * 96 + count3];
                                 }
                             }
 
@@ -1036,7 +1036,7 @@ namespace ZalvaVio.View.Pages
                                 zoneDesc.zoneDesc[temp2].description = zoneTemp.Trim();
                             }
 
-                            for (short temp2 = 0; temp2 < 240; temp2++)
+                            for (short temp2 = 0; temp2 < PointSetupVM.numOfWirelessPoints; temp2++)
                             {
                                 int pointCount = temp2 * 28 + 2688;
                                 String pointTemp = "";
@@ -1137,7 +1137,7 @@ namespace ZalvaVio.View.Pages
 
                             deviceSettings.emailUsername = usernameTemp.Trim();
 
-                            for (byte temp2 = 0; temp2 < 16; temp2++)
+                            for (byte temp2 = 0; temp2 < RepeatersVM.numOfRepeaters; temp2++)
                             {
                                 int phoneCount = 328 + temp2 * 40;
                                 String repeaterTemp = "";
@@ -1208,7 +1208,7 @@ namespace ZalvaVio.View.Pages
 
                             deviceSettings.dsmCustomCarrier = carrierTemp.Trim();
 
-                            for (byte temp4 = 0; temp4 < 240; temp4++)
+                            for (byte temp4 = 0; temp4 < PointSetupVM.numOfNetworkPoints; temp4++)
                             {
                                 int phoneCount = 301 + temp4 * 40;
                                 String netPointTemp = "";
@@ -1764,7 +1764,7 @@ namespace ZalvaVio.View.Pages
             {
                 int j = count * 4;
 
-                if (pointSetup.points[count].type == (Byte)0)
+                if (pointSetup.points[count].type == 0)
                 {
                     // No Point.
                     count++;
@@ -1825,7 +1825,7 @@ namespace ZalvaVio.View.Pages
             {
                 int j = count * 4;
 
-                if (repeaters.repeaterLocation[count].type == (Byte)0)
+                if (repeaters.repeaterLocation[count].type == 0)
                 {
                     // No Repeater.
                     count++;
@@ -2107,11 +2107,11 @@ namespace ZalvaVio.View.Pages
 
                             int dsmHour = config[17];
 
-                            deviceSettings.dsmMeridian = (byte)0;
+                            deviceSettings.dsmMeridian = 0;
                             if (dsmHour > 11)
                             {
                                 dsmHour -= 12;
-                                deviceSettings.dsmMeridian = (byte)1;
+                                deviceSettings.dsmMeridian = 1;
                             }
 
                             deviceSettings.dsmHour = (byte)dsmHour;
@@ -2266,7 +2266,7 @@ namespace ZalvaVio.View.Pages
                                 for (byte count2 = 0; count2 < 8; count2++)
                                 {
                                     for (byte count3 = 0; count3 < 96; count3++)
-                                        schedule.schedules[count1].days[count2].data[count3] = (Int32)config[count1 * 768 + count2 * 96 + count3];
+                                        schedule.schedules[count1].days[count2].data[count3] = config[count1 * 768 + count2 * 96 + count3];
                                 }
                             }
 
@@ -2283,7 +2283,7 @@ namespace ZalvaVio.View.Pages
                                 zoneDesc.zoneDesc[temp2].description = zoneTemp.Trim();
                             }
 
-                            for (short temp2 = 0; temp2 < 240; temp2++)
+                            for (short temp2 = 0; temp2 < PointSetupVM.numOfWirelessPoints; temp2++)
                             {
                                 int pointCount = temp2 * 28 + 2688;
                                 String pointTemp = "";
@@ -2384,7 +2384,7 @@ namespace ZalvaVio.View.Pages
 
                             deviceSettings.emailUsername = usernameTemp.Trim();
 
-                            for (byte temp2 = 0; temp2 < 16; temp2++)
+                            for (byte temp2 = 0; temp2 < RepeatersVM.numOfRepeaters; temp2++)
                             {
                                 int phoneCount = 328 + temp2 * 40;
                                 String repeaterTemp = "";

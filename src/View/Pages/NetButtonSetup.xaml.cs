@@ -38,7 +38,7 @@ namespace ZalvaVio.View.Pages
         {
             if (Utilities.id == Utilities.dispID)
             {
-                for (int j = 0; j < 240; j++)
+                for (int j = 0; j < PointSetupVM.numOfNetworkPoints; j++)
                 {
                     for (int i = 1; i < 97; i++)
                     {

@@ -36,7 +36,7 @@ namespace ZalvaVio.View.Pages
         {
             if (!Device.IsDeviceConnected) return false;
 
-            CommandMessage usbMsg = new CommandMessage((byte)254);
+            CommandMessage usbMsg = new CommandMessage(254);
             Device.SendMessage(usbMsg);
             
             System.Threading.SpinWait.SpinUntil(() => passed != null, 1000);

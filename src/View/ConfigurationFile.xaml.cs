@@ -120,12 +120,12 @@ namespace ZalvaVio.View
             int numOfZones = 96;
 
             //this is for zone loop
-            int numOfZones1 = 96;
+            int numOfDescribedZones = 96;
 
             if(Utilities.id == Utilities.agentID || Utilities.id == Utilities.dtID)
             {
                 numOfZones = 5;
-                numOfZones1 = numOfZones - 1;
+                numOfDescribedZones = numOfZones - 1;
             }
 
             string date = DateTime.Now.ToString("M/d/yyyy");
@@ -285,17 +285,17 @@ namespace ZalvaVio.View
             //****************Descriptions**************
             if (desc)
             {
-                for (int i = 0; i < numOfZones1; i++)
+                for (int i = 0; i < numOfDescribedZones; i++)
                     data += "Zone Description #" + (i + 1) + ": \"" + zoneDescVM.zoneDesc[i].description + "\"\r\n";
 
                 data += "\r\n";
 
-                for (int i = 0; i < numOfZones1; i++)
+                for (int i = 0; i < numOfDescribedZones; i++)
                     data += "Zone Note #" + (i + 1) + ": \"" + zoneDescVM.zoneNote[i].description + "\"\r\n";
 
                 data += "\r\n";
 
-                for (int i = 0; i < numOfZones1; i++)
+                for (int i = 0; i < numOfDescribedZones; i++)
                     data += "Email/Text Message #" + (i + 1) + ": \"" + zoneDescVM.messageContent[i].description +"\"\r\n";
 
                 data += "\r\n";

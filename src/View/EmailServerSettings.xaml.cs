@@ -44,19 +44,19 @@ namespace ZalvaVio.View
             }
             else
             {
-                string e_pass = "";
+                string password = "";
                 if (pass.Visibility == Visibility.Visible)
                 {
-                    e_pass = pass.Password;
+                    password = pass.Password;
                 }
                 else
-                    e_pass = passView.Text;
+                    password = passView.Text;
 
                 dc.serverName = server.Text;
                 dc.portNumber = Convert.ToUInt16(port.Text);
                 dc.emailAddress = address.Text;
                 dc.emailUsername = user.Text;
-                dc.emailPassword = e_pass;
+                dc.emailPassword = password;
                 dc.SSLTLSOnOff = ssl.SelectedIndex;
                 this.Close();
             }

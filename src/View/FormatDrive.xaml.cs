@@ -16,7 +16,7 @@ namespace ZalvaVio.View
     {
         int count;
         string[] driveNames;
-        string[] fullDriveNames;
+        string[] volumeLabels;
 
         public FormatDrive()
         {
@@ -47,7 +47,7 @@ namespace ZalvaVio.View
         {
             count = 0;
             List<string> driveList = new List<string>();
-            List<string> driveList2 = new List<string>();
+            List<string> volumeLabelList = new List<string>();
 
             DriveInfo[] allDrives = DriveInfo.GetDrives();
             foreach (DriveInfo d in allDrives)
@@ -59,7 +59,7 @@ namespace ZalvaVio.View
                     {
                         drives.Items.Add(d.VolumeLabel + " (" + d.Name + ")");
                         driveList.Add(d.Name);
-                        driveList2.Add(d.VolumeLabel);
+                        volumeLabelList.Add(d.VolumeLabel);
                         count++;
                     }
                 }
@@ -71,10 +71,10 @@ namespace ZalvaVio.View
                 driveNames[i] = driveList[i];
             }
 
-            fullDriveNames = new string[count];
+            volumeLabels = new string[count];
             for (int i = 0; i < count; i++)
             {
-                fullDriveNames[i] = driveList2[i];
+                volumeLabels[i] = volumeLabelList[i];
             }
         }
 
@@ -89,8 +89,8 @@ namespace ZalvaVio.View
                 return;
 
             string name = driveNames[drives.SelectedIndex];
-            string name2 = fullDriveNames[drives.SelectedIndex];
-            MessageBoxResult result = MessageBox.Show("Are you sure your would like to completely format and setup the SD card " + name2 + " (" + name + ")? This will erase all data on the drive, please use with caution. Once started this operation may take a few seconds to complete.", 
+            string volumeLabel = volumeLabels[drives.SelectedIndex];
+            MessageBoxResult result = MessageBox.Show("Are you sure your would like to completely format and setup the SD card " + volumeLabel + " (" + name + ")? This will erase all data on the drive, please use with caution. Once started this operation may take a few seconds to complete.", 
                                                       "Continue Format & Setup", MessageBoxButton.YesNo, MessageBoxImage.Question);
 
             if (result == MessageBoxResult.Yes)
@@ -130,7 +130,7 @@ namespace ZalvaVio.View
 
                     scan.Close();
 
-                    MessageBoxResult result2 = MessageBox.Show("Format and setup of SD card completed succesfully.", "Format & Setup Successful", MessageBoxButton.OK, MessageBoxImage.Information);
+                    MessageBox.Show("Format and setup of SD card completed succesfully.", "Format & Setup Successful", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
                 catch
                 {

@@ -75,40 +75,40 @@ namespace ZalvaVio.View
             string date = time.ToString("M/d/yyyy");
             string clock = time.ToString("HH:mm:ss");
 
-            string type1 = "";
-            string type2 = "";
+            string deviceFile = "";
+            string device = "";
 
             if (Utilities.id == Utilities.dispID)
             {
-                type1 = "dispatcher";
-                type2 = "Dispatcher II";
+                deviceFile = "dispatcher";
+                device = "Dispatcher II";
             }
             else if (Utilities.id == Utilities.agentID)
             {
-                type1 = "agent";
-                type2 = "Agent II";
+                deviceFile = "agent";
+                device = "Agent II";
             }
             else if (Utilities.id == Utilities.dtID)
             {
-                type1 = "lookout_dt";
-                type2 = "Lookout DT II";
+                deviceFile = "lookout_dt";
+                device = "Lookout DT II";
             }
 
-            string type3 = "";
-            string type4 = "";
+            string history = "";
+            string historyTitle = "";
 
             if (type == 1)
             {
-                type3 = "voltage history";
-                type4 = "Voltage History";
+                history = "voltage history";
+                historyTitle = "Voltage History";
             }
             else if (type == 0)
             {
-                type3 = "event history";
-                type4 = "Event History";
+                history = "event history";
+                historyTitle = "Event History";
             }
 
-            output += type2 + " " + type4 + " - System ID " + id + "\r\n";
+            output += device + " " + historyTitle + " - System ID " + id + "\r\n";
             output += date + " - " + clock + "\r\n\r\n";
 
             for (int i = 0; i < table.Items.Count - 1; i++)
@@ -124,7 +124,7 @@ namespace ZalvaVio.View
                 output += "No Additional Events\r\n";
             }
 
-            TextFile.save(output, type3, type1, id);
+            TextFile.save(output, history, deviceFile, id);
         }
 
         //Print event/voltage list
@@ -135,40 +135,40 @@ namespace ZalvaVio.View
             string date = time.ToString("M/d/yyyy");
             string clock = time.ToString("HH:mm:ss");
 
-            string type1 = "";
-            string type2 = "";
+            string deviceFile = "";
+            string device = "";
 
             if (Utilities.id == Utilities.dispID)
             {
-                type1 = "dispatcher";
-                type2 = "Dispatcher II";
+                deviceFile = "dispatcher";
+                device = "Dispatcher II";
             }
             else if (Utilities.id == Utilities.agentID)
             {
-                type1 = "agent";
-                type2 = "Agent II";
+                deviceFile = "agent";
+                device = "Agent II";
             }
             else if (Utilities.id == Utilities.dtID)
             {
-                type1 = "lookout_dt";
-                type2 = "Lookout DT II";
+                deviceFile = "lookout_dt";
+                device = "Lookout DT II";
             }
 
-            string type3 = "";
-            string type4 = "";
+            string historyTitle = "";
+            string history = "";
 
             if (type == 1)
             {
-                type3 = "Voltage History";
-                type4 = "voltage history";
+                historyTitle = "Voltage History";
+                history = "voltage history";
             }
             else if (type == 0)
             {
-                type3 = "Event History";
-                type4 = "event history";
+                historyTitle = "Event History";
+                history = "event history";
             }
 
-            output += type2 + " " + type3 + " - System ID " + id + "\r\n";
+            output += device + " " + historyTitle + " - System ID " + id + "\r\n";
             output += date + " - " + clock + "\r\n\r\n";
             
             for (int i = 0; i < table.Items.Count - 1; i++)
@@ -197,7 +197,7 @@ namespace ZalvaVio.View
             file.WriteLine(output);
             file.Close();
 
-            Utilities.printTextFile(filename, type1 + "_" + id + "_" + type4.Replace(" ", "_"));
+            Utilities.printTextFile(filename, deviceFile + "_" + id + "_" + history.Replace(" ", "_"));
         }
 
         private void cancel_Click(object sender, RoutedEventArgs e)

@@ -71,8 +71,8 @@ namespace ZalvaVio.View.Pages
         private void emailVerify(object sender, KeyboardFocusChangedEventArgs e)
         {
             TextBox tb = sender as TextBox;
-            String a = tb.Text;
-            if (a.Length > 0 && !Utilities.isValidEmail(a))
+            String email = tb.Text;
+            if (email.Length > 0 && !Utilities.isValidEmail(email))
             {
                 invalidEmail.Visibility = Visibility.Visible;
                 tb.SelectAll();

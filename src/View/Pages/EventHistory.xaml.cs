@@ -31,13 +31,13 @@ namespace ZalvaVio.View.Pages
         {
             Dispatcher d = Application.Current.MainWindow as Dispatcher;
             Agent a = Application.Current.MainWindow as Agent;
-            LookoutDT ltd = Application.Current.MainWindow as LookoutDT;
+            LookoutDT dt = Application.Current.MainWindow as LookoutDT;
             if (d != null)
                 id = d.deviceSettings.dc.systemID;
             else if (a != null)
                 id = a.deviceSettings.dc.systemID;
-            else if (ltd != null)
-                id = ltd.deviceSettings.dc.systemID;
+            else if (dt != null)
+                id = dt.deviceSettings.dc.systemID;
         }
     }
 }

@@ -38,8 +38,8 @@ namespace ZalvaVio.General
 
             if (saveFileDialog.ShowDialog() == true)
             {
-                String path = Directory.GetDirectoryRoot(saveFileDialog.FileName);
-                if(!Directory.Exists(path))
+                String root = Directory.GetDirectoryRoot(saveFileDialog.FileName);
+                if(!Directory.Exists(root))
                 {
                     MessageBox.Show("The save directory you have chosen cannot be found.", "Save Failure", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;

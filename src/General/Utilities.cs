@@ -120,11 +120,11 @@ namespace ZalvaVio.General
 
                     StreamReader reader = new StreamReader(fileName);
 
-                    String outs = reader.ReadToEnd();
+                    String text = reader.ReadToEnd();
 
-                    String[] param = outs.Split('\n');
+                    String[] lines = text.Split('\n');
 
-                    foreach (String s in param)
+                    foreach (String s in lines)
                     {
                         String rs = s.Replace("\r", "");
 
@@ -163,11 +163,11 @@ namespace ZalvaVio.General
 
                 StreamReader reader = new StreamReader(fileName);
 
-                String outs = reader.ReadToEnd();
+                String text = reader.ReadToEnd();
 
-                String[] param = outs.Split('\n');
+                String[] lines = text.Split('\n');
  
-                foreach (String s in param)
+                foreach (String s in lines)
                 {
                     String rs = s.Replace("\r", "");
 

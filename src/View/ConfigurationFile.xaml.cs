@@ -233,9 +233,9 @@ namespace ZalvaVio.View
                 data += "APN: " + deviceSettingsVM.APN + "\r\n\r\n";
 
                 data += "Daily Status Message: " + emailPhonePage.dsmOnOff.SelectionBoxItem + "\r\n";
-                string meridian = (deviceSettingsVM.dsmMeridian == 0) ? deviceSettingsVM.dsmHour.ToString("00") : 
+                string dsmHour = (deviceSettingsVM.dsmMeridian == 0) ? deviceSettingsVM.dsmHour.ToString("00") : 
                                                                                   ((deviceSettingsVM.dsmHour) + 12).ToString("00");
-                data += "Daily Status Message Time: " + meridian + ":" + (deviceSettingsVM.dsmMin*5).ToString("00") + "\r\n";
+                data += "Daily Status Message Time: " + dsmHour + ":" + (deviceSettingsVM.dsmMin*5).ToString("00") + "\r\n";
                 data += "Daily Status Message Phone Number: " + emailPhonePage.dsmPhone.Text + "\r\n";
                 data += "Daily Status Message Carrier: " + emailPhonePage.dsmCarrier.SelectionBoxItem + "\r\n";
                 data += "Daily Status Message Custom Carrier: " + deviceSettingsVM.dsmCustomCarrier + "\r\n\r\n";

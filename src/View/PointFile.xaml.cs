@@ -603,9 +603,9 @@ namespace ZalvaVio.View
             }
         }
 
-        private Table UnmappedPoints(Document document, List<PointVM> unmappedPointsList, List<PointVM> mappedPointsList)
+        private Table UnmappedPoints(Document document, List<PointVM> mappedPointsList, List<PointVM> unmappedPointsList)
         {
-            List<PointVM> unmappedPoints = mappedPointsList.Concat(unmappedPointsList).Distinct().OrderBy(x => pointSetupVM.points.IndexOf(x)).ToList();
+            List<PointVM> unmappedPoints = unmappedPointsList.Concat(mappedPointsList).Distinct().OrderBy(x => pointSetupVM.points.IndexOf(x)).ToList();
 
             Table table = new Table();
             // Table data

@@ -216,7 +216,7 @@ namespace ZalvaVio.View
             return date;
         }
 
-        private void sortData()
+        private void filterData()
         {
             filtered.Clear();
 
@@ -371,12 +371,12 @@ namespace ZalvaVio.View
 
         private void timePeriod_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            sortData();
+            filterData();
         }
 
         private void zone_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            sortData();
+            filterData();
         }
     }
 }

@@ -23,19 +23,19 @@ namespace ZalvaVio.View.Pages
 
         private void search_Click(object sender, RoutedEventArgs e)
         {
-            Search s = new Search(dc.events, 0, id);
-            s.ShowDialog();
+            Search searchWindow = new Search(dc.events, 0, id);
+            searchWindow.ShowDialog();
         }
 
         private void loaded(object sender, RoutedEventArgs e)
         {
-            Dispatcher d = Application.Current.MainWindow as Dispatcher;
-            Agent a = Application.Current.MainWindow as Agent;
+            Dispatcher dispatcher = Application.Current.MainWindow as Dispatcher;
+            Agent agent = Application.Current.MainWindow as Agent;
             LookoutDT dt = Application.Current.MainWindow as LookoutDT;
-            if (d != null)
-                id = d.deviceSettings.dc.systemID;
-            else if (a != null)
-                id = a.deviceSettings.dc.systemID;
+            if (dispatcher != null)
+                id = dispatcher.deviceSettings.dc.systemID;
+            else if (agent != null)
+                id = agent.deviceSettings.dc.systemID;
             else if (dt != null)
                 id = dt.deviceSettings.dc.systemID;
         }

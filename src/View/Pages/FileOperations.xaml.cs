@@ -1027,11 +1027,11 @@ namespace ZalvaVio.View.Pages
 
                             for (byte temp2 = 0; temp2 < numZones; temp2++)
                             {
-                                int phoneCount = temp2 * 28;
+                                int zoneCount = temp2 * 28;
                                 String zoneTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 28; temp3++)
-                                    zoneTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                    zoneTemp += ((Char)config[temp3 + zoneCount]).ToString();
 
                                 zoneDesc.zoneDesc[temp2].description = zoneTemp.Trim();
                             }
@@ -1064,11 +1064,11 @@ namespace ZalvaVio.View.Pages
                             {
                                 if (temp2 < 4)
                                 {
-                                    int phoneCount = temp2 * 100 + 9600;
+                                    int emailCount = temp2 * 100 + 9600;
                                     String emailTemp = "";
 
                                     for (byte temp3 = 0; temp3 < 100; temp3++)
-                                        emailTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                        emailTemp += ((Char)config[temp3 + emailCount]).ToString();
 
                                     deviceSettings.email[temp2].content = emailTemp.Trim();
                                 }
@@ -1139,11 +1139,11 @@ namespace ZalvaVio.View.Pages
 
                             for (byte temp2 = 0; temp2 < RepeatersVM.numOfRepeaters; temp2++)
                             {
-                                int phoneCount = 328 + temp2 * 40;
+                                int repeaterCount = 328 + temp2 * 40;
                                 String repeaterTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 40; temp3++)
-                                    repeaterTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                    repeaterTemp += ((Char)config[temp3 + repeaterCount]).ToString();
 
                                 repeaters.repeaterLocation[temp2].description = repeaterTemp.Trim();
                             }
@@ -1210,11 +1210,11 @@ namespace ZalvaVio.View.Pages
 
                             for (byte temp4 = 0; temp4 < PointSetupVM.numOfNetworkPoints; temp4++)
                             {
-                                int phoneCount = 301 + temp4 * 40;
+                                int netPointCount = 301 + temp4 * 40;
                                 String netPointTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 40; temp3++)
-                                    netPointTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                    netPointTemp += ((Char)config[temp3 + netPointCount]).ToString();
 
                                 pointSetup.netPoints[temp4].description = netPointTemp.Trim();
                             }
@@ -1375,17 +1375,17 @@ namespace ZalvaVio.View.Pages
             {
                 for (int count2 = 0; count2 < 1000; count2++)
                 {
-                    byte B1 = eventHist[temp * 9 + 0];
-                    byte B2 = eventHist[temp * 9 + 1];
-                    byte B3 = eventHist[temp * 9 + 2];
-                    byte B4 = eventHist[temp * 9 + 3];
-                    byte B5 = eventHist[temp * 9 + 4];
-                    byte B6 = eventHist[temp * 9 + 5];
-                    byte B7 = eventHist[temp * 9 + 6];
-                    byte B8 = eventHist[temp * 9 + 7];
-                    byte B9 = eventHist[temp * 9 + 8];
+                    byte ack = eventHist[temp * 9 + 0];
+                    byte month = eventHist[temp * 9 + 1];
+                    byte day = eventHist[temp * 9 + 2];
+                    byte year = eventHist[temp * 9 + 3];
+                    byte hour = eventHist[temp * 9 + 4];
+                    byte minute = eventHist[temp * 9 + 5];
+                    byte alarm = eventHist[temp * 9 + 6];
+                    byte broadcast = eventHist[temp * 9 + 7];
+                    byte point = eventHist[temp * 9 + 8];
 
-                    if (B2 == 0)
+                    if (month == 0)
                     {
                         eventHistory.events.Add(new ZalvaVio.ViewModel.Event()
                         {
@@ -1397,16 +1397,16 @@ namespace ZalvaVio.View.Pages
                         break;
                     }
 
-                    String dateString = B2 + "/" + B3 + "/" + B4.ToString("00");
-                    String timeString = B5.ToString("00") + ":" + B6.ToString("00"); ;
-                    String event2String = Utilities.eventFromData(B1, B7, B8, B9, dispatcher());
+                    String dateString = month + "/" + day + "/" + year.ToString("00");
+                    String timeString = hour.ToString("00") + ":" + minute.ToString("00");
+                    String eventString = Utilities.eventFromData(ack, alarm, broadcast, point, dispatcher());
 
                     eventHistory.events.Add(new ZalvaVio.ViewModel.Event()
                     {
                         position = (count2 + 1).ToString(),
                         date = dateString,
                         time = timeString,
-                        content = event2String
+                        content = eventString
                     });
 
                     temp--;
@@ -1433,15 +1433,15 @@ namespace ZalvaVio.View.Pages
             {
                 for (int j = 0; j < 100; j++)
                 {
-                    byte B1 = voltHist[temp * 7 + 0];
-                    byte B2 = voltHist[temp * 7 + 1];
-                    byte B3 = voltHist[temp * 7 + 2];
-                    byte B4 = voltHist[temp * 7 + 3];
-                    byte B5 = voltHist[temp * 7 + 4];
-                    byte B6 = voltHist[temp * 7 + 5];
-                    byte B7 = voltHist[temp * 7 + 6];
+                    byte month = voltHist[temp * 7 + 0];
+                    byte day = voltHist[temp * 7 + 1];
+                    byte year = voltHist[temp * 7 + 2];
+                    byte hour = voltHist[temp * 7 + 3];
+                    byte minute = voltHist[temp * 7 + 4];
+                    byte volts = voltHist[temp * 7 + 5];
+                    byte hundredths = voltHist[temp * 7 + 6];
 
-                    if (B1 == 0)
+                    if (month == 0)
                     {
                         voltHistory.events.Add(new ZalvaVio.ViewModel.Event()
                         {
@@ -1453,9 +1453,9 @@ namespace ZalvaVio.View.Pages
                         break;
                     }
 
-                    String dateString = B1 + "/" + B2 + "/" + B3.ToString("00");
-                    String timeString = B4.ToString("00") + ":" + B5.ToString("00");
-                    String voltString = B6 + "." + B7.ToString("00") + " Volts";
+                    String dateString = month + "/" + day + "/" + year.ToString("00");
+                    String timeString = hour.ToString("00") + ":" + minute.ToString("00");
+                    String voltString = volts + "." + hundredths.ToString("00") + " Volts";
 
                     voltHistory.events.Add(new ZalvaVio.ViewModel.Event()
                     {
@@ -2274,11 +2274,11 @@ namespace ZalvaVio.View.Pages
 
                             for (byte temp2 = 0; temp2 < numZones; temp2++)
                             {
-                                int phoneCount = temp2 * 28;
+                                int zoneCount = temp2 * 28;
                                 String zoneTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 28; temp3++)
-                                    zoneTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                    zoneTemp += ((Char)config[temp3 + zoneCount]).ToString();
 
                                 zoneDesc.zoneDesc[temp2].description = zoneTemp.Trim();
                             }
@@ -2311,11 +2311,11 @@ namespace ZalvaVio.View.Pages
                             {
                                 if (temp2 < 4)
                                 {
-                                    int phoneCount = temp2 * 100 + 9600;
+                                    int emailCount = temp2 * 100 + 9600;
                                     String emailTemp = "";
 
                                     for (byte temp3 = 0; temp3 < 100; temp3++)
-                                        emailTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                        emailTemp += ((Char)config[temp3 + emailCount]).ToString();
 
                                     deviceSettings.email[temp2].content = emailTemp.Trim();
                                 }
@@ -2386,11 +2386,11 @@ namespace ZalvaVio.View.Pages
 
                             for (byte temp2 = 0; temp2 < RepeatersVM.numOfRepeaters; temp2++)
                             {
-                                int phoneCount = 328 + temp2 * 40;
+                                int repeaterCount = 328 + temp2 * 40;
                                 String repeaterTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 40; temp3++)
-                                    repeaterTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                    repeaterTemp += ((Char)config[temp3 + repeaterCount]).ToString();
 
                                 repeaters.repeaterLocation[temp2].description = repeaterTemp.Trim();
                             }
@@ -2457,11 +2457,11 @@ namespace ZalvaVio.View.Pages
 
                             for (byte temp2 = 0; temp2 < 120; temp2++)
                             {
-                                int phoneCount = 301 + temp2 * 40;
+                                int netPointCount = 301 + temp2 * 40;
                                 String netPointTemp = "";
 
                                 for (byte temp3 = 0; temp3 < 40; temp3++)
-                                    netPointTemp += ((Char)config[temp3 + phoneCount]).ToString();
+                                    netPointTemp += ((Char)config[temp3 + netPointCount]).ToString();
 
                                 pointSetup.netPoints[temp2].description = netPointTemp.Trim();
                             }

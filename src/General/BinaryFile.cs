@@ -53,7 +53,6 @@ namespace ZalvaVio.General
         private static FileDialog preferRemovableDrive(FileDialog fd, string folder)
         {
 
-            FileDialog temp = fd;
             RemovableDrives removableDrives = new RemovableDrives();
 
             fd.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
@@ -79,7 +78,7 @@ namespace ZalvaVio.General
             }
 
             removableDrives.Close();
-            return temp;
+            return fd;
         }
     }
 }

@@ -34,7 +34,7 @@ namespace ZalvaVio.General
         {
             try
             {
-                MailAddress x = new MailAddress(email);
+                new MailAddress(email);
                 return true;
             }
             catch

@@ -71,7 +71,7 @@ namespace ZalvaVio.View
         {
             if (e.Text.Length < 1) return;
 
-            char last = Convert.ToChar(((e.Text.Substring(e.Text.Length - 1))));
+            char last = Convert.ToChar(e.Text.Substring(e.Text.Length - 1));
             if (!Char.IsDigit(last))
             {
                 e.Handled = true;
@@ -82,7 +82,7 @@ namespace ZalvaVio.View
         {
             if (e.Text.Length < 1) return;
 
-            char last = Convert.ToChar(((e.Text.Substring(e.Text.Length - 1))));
+            char last = Convert.ToChar(e.Text.Substring(e.Text.Length - 1));
             if (!Char.IsLetterOrDigit(last)) //not alpha nor numeric
             {
                 if (!userServer.Contains(last)) //not valid symbol
@@ -96,7 +96,7 @@ namespace ZalvaVio.View
         {
             if (e.Text.Length < 1) return;
 
-            char last = Convert.ToChar(((e.Text.Substring(e.Text.Length - 1))));
+            char last = Convert.ToChar(e.Text.Substring(e.Text.Length - 1));
             if (!Char.IsLetterOrDigit(last)) //not alpha nor numeric
             {
                 if (!addressPassword.Contains(last)) //not valid symbol

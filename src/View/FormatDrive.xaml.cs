@@ -53,7 +53,7 @@ namespace ZalvaVio.View
             foreach (DriveInfo d in allDrives)
             {
 
-                if (d.IsReady == true)
+                if (d.IsReady)
                 {
                     if (d.DriveType == DriveType.Removable)
                     {

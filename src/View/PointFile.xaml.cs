@@ -29,8 +29,6 @@ namespace ZalvaVio.View
         private string path;
         private string device = "";
         private string deviceFile = "";
-        private int dispNumofWirelessPoints = PointSetupVM.numOfWirelessPoints;
-        private int dispNumofNetPoints = PointSetupVM.numOfNetworkPoints;
 
         public PointFile(bool disp, string device, string deviceFile, ScheduleSettingsVM scheduleSettings, ScheduleVM schedule, ZoneMappingVM zoneMapping, DeviceSettingsVM deviceSettings, PointSetupVM pointSetup, ZoneDescriptionsVM zoneDesc, RepeatersVM repeaters, DeviceSettings settingsPage)
         {
@@ -146,7 +144,7 @@ namespace ZalvaVio.View
             // Updates zone description to match latest assigned point description
             if (Utilities.id == Utilities.dispID)
             {
-                for (int ind = 0; ind < dispNumofWirelessPoints; ind++)
+                for (int ind = 0; ind < PointSetupVM.numOfWirelessPoints; ind++)
                 {
                     for (int z = 1; z < 97; z++)
                         pointSetupVM.points[ind].zones[z] = "Zone " + z + " (" + ZoneDescriptionsVM.getInstance().zoneDesc[z-1].description + ")";
@@ -519,7 +517,7 @@ namespace ZalvaVio.View
             {
                 int numOfNetPoints = 0;
                 // determines how many network buttons are registered
-                for (int i = 0; i < dispNumofNetPoints; i++)
+                for (int i = 0; i < PointSetupVM.numOfNetworkPoints; i++)
                 {
                     if ((!pointSetupVM.netPoints[i].description.Equals("")) || (!pointSetupVM.netPoints[i].identifier.Equals("Unavailable")))
                     {

@@ -41,7 +41,7 @@ namespace ZalvaVio.ViewModel
             callerID = new ObservableCollection<CallerID>();
             staticIP = new ObservableCollection<NetworkSequence>();
 
-            this.systemDateTime = new DateTime(1, 1, 1, 0, 0, 0);
+            this.systemDateTime = DateTime.MinValue;
             this.systemFirmware = "0.0";
             this.softwareVersion = "0.0";
             this.batteryChangeDate = DateTime.MinValue.ToString();

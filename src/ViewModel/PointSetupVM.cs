@@ -138,7 +138,7 @@ namespace ZalvaVio.ViewModel
                 case PointSetupVM.PointStyles.RoverButton: styleName = "Rover Button"; break;
                 case PointSetupVM.PointStyles.MotionSensor: styleName = "Motion Sensor"; break;
                 case PointSetupVM.PointStyles.Unknown: styleName = "Unknown"; break;
-                default: return styleName = "";
+                default: return "";
             }
             return styleName;
         }

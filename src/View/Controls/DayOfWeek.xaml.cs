@@ -217,8 +217,7 @@ namespace ZalvaVio.View.Controls
 
 		void loaded(object sender, RoutedEventArgs e)
 		{
-			Day t = DataContext as Day;
-			data = t.data;
+			data = (DataContext as Day).data;
 			refDay = (byte)(DayOfWeek.day % 8);
 			if (dayGrid.Children.Count == 0)
 				draw();

@@ -857,7 +857,7 @@ namespace ZalvaVio.View.Pages
                                 deviceSettings.dsmMeridian = 1;
                             }
 
-                            deviceSettings.dsmHour = (byte)dsmHour;
+                            deviceSettings.dsmHour = dsmHour;
                             deviceSettings.dsmMin = config[18] / 5;
                             deviceSettings.displayContrast = config[19];
                             deviceSettings.displayBrightness = config[20];
@@ -1347,9 +1347,7 @@ namespace ZalvaVio.View.Pages
 
             MessageBox.Show("Your history file has been successfully loaded.", "Load Successful", MessageBoxButton.OK, MessageBoxImage.Asterisk);
 
-            int temp = 0;
-
-            temp = (count[3] * 0x100) + (count[2] * 0x01);
+            int temp = (count[3] * 0x100) + (count[2] * 0x01);
 
             eventHistory.position = (temp > 999 || temp < 0 ? 0 : temp);
 
@@ -1956,7 +1954,7 @@ namespace ZalvaVio.View.Pages
             {
                 int j = i * 4;
 
-                if (wirelessPoint[j] == (Byte)0)
+                if (wirelessPoint[j] == 0)
                 {
                     // This point has no data associated with it.
                     i++;
@@ -2014,7 +2012,7 @@ namespace ZalvaVio.View.Pages
             {
                 int j = i * 4;
 
-                if (repeatZone[j] == (Byte)0)
+                if (repeatZone[j] == 0)
                 {
                     // This point has no data associated with it.
                     i++;
@@ -2114,7 +2112,7 @@ namespace ZalvaVio.View.Pages
                                 deviceSettings.dsmMeridian = 1;
                             }
 
-                            deviceSettings.dsmHour = (byte)dsmHour;
+                            deviceSettings.dsmHour = dsmHour;
                             deviceSettings.dsmMin = config[18] / 5;
                             deviceSettings.displayContrast = config[19];
                             deviceSettings.displayBrightness = config[20];
@@ -2572,7 +2570,7 @@ namespace ZalvaVio.View.Pages
             {
                 int j = i * 4;
 
-                if (wirelessPoint[j] == (Byte)0)
+                if (wirelessPoint[j] == 0)
                 {
                     // This point has no data associated with it.
                     i++;
@@ -2596,7 +2594,7 @@ namespace ZalvaVio.View.Pages
 
             for (short i2 = 0; i2 < networkPoint.Length; i2 += 16)
             {
-                if (networkPoint[i2] == (Byte)0)
+                if (networkPoint[i2] == 0)
                     continue;
 
                 int size = 0;
@@ -2604,7 +2602,7 @@ namespace ZalvaVio.View.Pages
                 // Find length
                 for (int j = 0; j < 16; j++)
                 {
-                    if (networkPoint[i2 + j] == (Byte)0)
+                    if (networkPoint[i2 + j] == 0)
                         // EOL.
                         break;
 
@@ -2630,7 +2628,7 @@ namespace ZalvaVio.View.Pages
             {
                 int j = i * 4;
 
-                if (repeatZone[j] == (Byte)0)
+                if (repeatZone[j] == 0)
                 {
                     // This point has no data associated with it.
                     i++;

@@ -125,7 +125,7 @@ namespace ZalvaVio.View.Pages
 
         private void loaded(object sender, RoutedEventArgs e)
         {
-            bool is247 = DeviceSettingsVM.getInstance().activeSensorMode == 0 ? false : true;
+            bool is247 = DeviceSettingsVM.getInstance().activeSensorMode != 0;
 
             string sensorMode = !is247 ? "Schedule" : "24/7";
             string additional = sensorMode == "24/7" ? "The options below will affect the system operation." : "The system must be configured for 24/7 Mode, for the options below to take effect.";

@@ -13,8 +13,6 @@ namespace ZalvaVio.View.Pages
             set;
         }
 
-        private string tempMessageContent = "";
-
         public ZoneDescriptions()
         {
             InitializeComponent();
@@ -32,7 +30,6 @@ namespace ZalvaVio.View.Pages
         private void selectAll(object sender, RoutedEventArgs e)
         {
             TextBox t = sender as TextBox;
-            tempMessageContent = t.Text;
             t.SelectAll();
         }
 

@@ -85,7 +85,7 @@ namespace ZalvaVio.View
 
         private void format_Click(object sender, RoutedEventArgs e)
         {
-            if (drives.SelectedIndex < 0 || drives.SelectedIndex >= count)
+            if (drives.SelectedIndex < 0)
                 return;
 
             string name = driveNames[drives.SelectedIndex];

@@ -34,7 +34,6 @@ namespace ZalvaVio.View.Controls
 
 		void draw()
 		{
-			bool wasSaved = Utilities.saved;
 			for (byte i = 0; i < 3; i++)
 				dayGrid.RowDefinitions.Add(new RowDefinition());
 			for (byte i = 0; i < 97; i++)
@@ -158,7 +157,6 @@ namespace ZalvaVio.View.Controls
 			++BroadcastMethod.day;
 			if (BroadcastMethod.day == 4)
 				BroadcastMethod.day = 0;
-			Utilities.saved = wasSaved;
 		}
 
 		void toggleOff(object sender, MouseButtonEventArgs e)

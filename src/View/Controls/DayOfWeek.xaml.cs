@@ -33,7 +33,6 @@ namespace ZalvaVio.View.Controls
 
 		void draw()
 		{
-			bool wasSaved = Utilities.saved;
 			for (byte i = 0; i < 3; i++)
 				dayGrid.RowDefinitions.Add(new RowDefinition());
 			for (byte i = 0; i < 97; i++)
@@ -154,7 +153,6 @@ namespace ZalvaVio.View.Controls
 				line.BringIntoView();
 			}
 			++DayOfWeek.day;
-			Utilities.saved = wasSaved;
 		}
 
 		void toggleOff(object sender, MouseButtonEventArgs e)

@@ -46,9 +46,8 @@ namespace ZalvaVio.General
                 }
 
                 //First need to save the data to the location.
-                StreamWriter writer = new StreamWriter(saveFileDialog.FileName);
-                writer.WriteLine(lines);
-                writer.Close();
+                using (StreamWriter writer = new StreamWriter(saveFileDialog.FileName))
+                    writer.WriteLine(lines);
 
                 //Now that the saving is competed, update the recently saved list
                 General.RecentlySaved.addSavedItem(saveFileDialog.FileName, desc,

@@ -127,7 +127,7 @@ namespace ZalvaVio.View
 
                 this.fileOperations.forceLoad();
 
-                string extension = Path.GetExtension(this.path);
+                string extension = Path.GetExtension(this.path).ToUpperInvariant();
 
                 switch (extension)
                 {

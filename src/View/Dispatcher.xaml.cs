@@ -100,7 +100,7 @@ namespace ZalvaVio.View
                 frame.SelectedItem = fileTab;
                 fileOperations.forceLoad();
 
-                switch (System.IO.Path.GetExtension(path))
+                switch (System.IO.Path.GetExtension(path).ToUpperInvariant())
                 {
                     case ".DIS":
                         fileOperations.loadSettings(path);

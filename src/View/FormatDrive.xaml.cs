@@ -95,9 +95,9 @@ namespace ZalvaVio.View
 
             if (result == MessageBoxResult.Yes)
             {
+                ScanningDrives scan = new ScanningDrives("Please wait while your SD card is being formatted and setup, this may take a few moments.", "Formatting & Setting Up");
                 try
                 {
-                    ScanningDrives scan = new ScanningDrives("Please wait while your SD card is being formatted and setup, this may take a few moments.", "Formatting & Setting Up");
                     scan.Show();
 
                     string formatCommand = "/c \"format " + name.Substring(0, 2) + " /Y /FS:FAT32 /V:Lookout /Q\"";
@@ -116,10 +116,7 @@ namespace ZalvaVio.View
                     p.Dispose();
 
                     if (!formatted)
-                    {
-                        scan.Close();
                         throw new IOException("format did not complete");
-                    }
 
                     Directory.CreateDirectory(name + "LOOKOUT.SD");
                     Directory.CreateDirectory(name + "LOOKOUT.SD\\CONFIG");
@@ -134,6 +131,7 @@ namespace ZalvaVio.View
                 }
                 catch
                 {
+                    scan.Close();
                     MessageBox.Show("Your SD card has failed to format and setup correctly.", "Format & Setup Failure", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }

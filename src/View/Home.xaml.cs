@@ -77,7 +77,7 @@ namespace ZalvaVio.View
 
             if (File.Exists(path))
             {
-                string extension = Path.GetExtension(path);
+                string extension = Path.GetExtension(path).ToUpperInvariant();
                 this.path = path;
                 switch (extension)
                 {

@@ -112,7 +112,7 @@ namespace ZalvaVio.View
             {
                 frame.SelectedItem = fileTab;
                 fileOperations.forceLoad();
-                switch (IO.Path.GetExtension(path))
+                switch (IO.Path.GetExtension(path).ToUpperInvariant())
                 {
                     case ".LDT":
                         fileOperations.loadSettings(path);

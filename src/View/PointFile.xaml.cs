@@ -255,7 +255,11 @@ namespace ZalvaVio.View
                         }
                     }
                 } // no points mapped, showbox
-                else MessageBox.Show("No Registered" + (unreg ? " or Unregistered" : "") + " Points!", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                else
+                {
+                    MessageBox.Show("No Registered" + (unreg ? " or Unregistered" : "") + " Points!", "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
             }
             // sorted by zone
             // begin adding body
@@ -459,10 +463,10 @@ namespace ZalvaVio.View
             if (repeaters)
             {
                 int numOfRepeaters = 0;
-                // determines how many repeaters are registered
+                // determines how many repeaters have an ID or a location
                 for (int i = 0; i < RepeatersVM.numOfRepeaters; i++)
                 {
-                    if (!repeatersVM.repeaterLocation[i].identifier.Equals("Unavailable"))
+                    if ((!repeatersVM.repeaterLocation[i].description.Equals("")) || (!repeatersVM.repeaterLocation[i].identifier.Equals("Unavailable")))
                     {
                         numOfRepeaters++;
                     }

@@ -83,7 +83,7 @@ namespace ZalvaVio.View.Pages
             FileOperations dis = new FileOperations();
             dis.forceLoad();
             string path = BinaryFile.open("Dispatcher II", "Settings", "CONFIG", "DIS");
-            if (System.IO.Path.GetExtension(path) == ".DIS")
+            if (System.IO.Path.GetExtension(path).ToUpperInvariant() == ".DIS")
             {
                 dis.loadSettings128(path);
                 dis = null;
@@ -95,7 +95,7 @@ namespace ZalvaVio.View.Pages
             FileOperations dis = new FileOperations();
             dis.forceLoad();
             string path = BinaryFile.open("Dispatcher II", "Point ID Table", "CONFIG", "PTB");
-            if (System.IO.Path.GetExtension(path) == ".PTB")
+            if (System.IO.Path.GetExtension(path).ToUpperInvariant() == ".PTB")
             {
                 dis.loadmap128(path);
                 dis = null;

@@ -160,6 +160,7 @@ namespace ZalvaVio.View.Pages
                         }
                         catch
                         {
+                            configWait.Close();
                             MessageBox.Show("Your settings file failed to save correctly.", "Save Failure", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             writer.Close();
                             return;
@@ -1865,6 +1866,7 @@ namespace ZalvaVio.View.Pages
                         catch
                         {
                             MessageBox.Show("Your table file has failed to save correctly.", "Save Failure", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
                         }
                     }
                 }
@@ -1935,6 +1937,7 @@ namespace ZalvaVio.View.Pages
                         catch
                         {
                             MessageBox.Show("Your table file you have chosen failed to load correctly.", "Load Failure", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
                         }
                     }
                 }
@@ -2050,6 +2053,7 @@ namespace ZalvaVio.View.Pages
             if (Utilities.id == Utilities.agentID || Utilities.id == Utilities.dtID)
             {
                 MessageBox.Show("This Feature is for Dispatcher configuration files only.", "Wrong File Type", MessageBoxButton.OK, MessageBoxImage.Hand);
+                return;
             }
 
             // No file selected, cancel.
@@ -2551,6 +2555,7 @@ namespace ZalvaVio.View.Pages
                         catch
                         {
                             MessageBox.Show("Your table file you have chosen failed to load correctly.", "Load Failure", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
                         }
                     }
                 }
